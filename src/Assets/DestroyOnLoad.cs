@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class DestroyOnLoad : MonoBehaviour {
+
+    public float TimeToDie;
+	// Use this for initialization
+	void Start () {
+        Destroy(this, TimeToDie);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
