@@ -5,7 +5,7 @@ public class DestroyOnLoad : MonoBehaviour {
     public float TimeToDie;
 	// Use this for initialization
 	void Start () {
-        Destroy(this, TimeToDie);
+        Destroy(gameObject, TimeToDie);
 	}
 	
 	// Update is called once per frame
