@@ -31,10 +31,9 @@ public class PlayerScript : MonoBehaviour
         if (isFirstPlayer)
         {
 
-            string[] joysticks = Input.GetJoystickNames();
-            foreach (string x in joysticks)
+            foreach (string joystick in Input.GetJoystickNames())
             {
-                print(x);
+                print(joystick);
             }
             if (Input.GetKey(KeyCode.Joystick1Button5) && FireP1)
             {
@@ -57,7 +56,7 @@ public class PlayerScript : MonoBehaviour
                     rotation = Quaternion.LookRotation(direction, Vector3.up);
                     Vector3 spawnLocation = transform.position;
                     spawnLocation.y = 2;
-                    GameObject g = Instantiate(BulletPrefab, spawnLocation, rotation) as GameObject;
+                    GameObject g = Instantiate(BulletPrefab, spawnLocation, rotation);
                     g.GetComponent<LaserScript>().P1 = true;
                     
                 }
@@ -92,7 +91,7 @@ public class PlayerScript : MonoBehaviour
                     rotation = Quaternion.LookRotation(direction, Vector3.up);
                     Vector3 spawnLocation = transform.position;
                     spawnLocation.y = 2;
-                    GameObject g = Instantiate(BulletPrefab, spawnLocation, rotation) as GameObject;
+                    GameObject g = Instantiate(BulletPrefab, spawnLocation, rotation);
                     g.GetComponent<LaserScript>().P1 = false;
 
                 }

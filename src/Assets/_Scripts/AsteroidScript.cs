@@ -79,8 +79,8 @@ public class AsteroidScript : MonoBehaviour
     {
         Vector3 spawnLocation = transform.position;
         spawnLocation.y = 2;
-        GameObject SpawnSmallAsteroid1 = Instantiate(smallAsteroid, spawnLocation, transform.rotation) as GameObject;
-        GameObject SpawnSmallAsteroid2 = Instantiate(smallAsteroid, spawnLocation, transform.rotation) as GameObject;
+        GameObject SpawnSmallAsteroid1 = Instantiate(smallAsteroid, spawnLocation, transform.rotation);
+        GameObject SpawnSmallAsteroid2 = Instantiate(smallAsteroid, spawnLocation, transform.rotation);
         Vector3 ForceDirection = new Vector3(Random.Range(-1, 1), 0, Random.Range(-1, 1)) * 200;
         SpawnSmallAsteroid1.GetComponent<Rigidbody>().AddForce(ForceDirection);
         SpawnSmallAsteroid2.GetComponent<Rigidbody>().AddForce(-ForceDirection);
@@ -96,16 +96,13 @@ public class AsteroidScript : MonoBehaviour
     void Wrap(string name)
     {
         print("We hit: " + name);
-        Vector3 wrapPosition = transform.position;
     }
     void OnTriggerEnter(Collider other)
     {
         //Hit Target (Planet)
         if (other.tag == "Planet")
         {
-            GameObject go = other.gameObject;
-            PlanetScript planet = go.GetComponent<PlanetScript>();
-            planet.TakeDamage(1); //Damage
+            other.GetComponent<PlanetScript>().TakeDamage(1); //Damage
             Instantiate(PlanetHitPrefab, transform.position, Quaternion.Euler(0, 0, 0)); //Prefabbb
 
             Destroy(self, 0f);
