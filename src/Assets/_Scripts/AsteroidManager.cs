@@ -46,30 +46,30 @@ public class AsteroidManager : MonoBehaviour {
                 if (ID == 1)
                 {
                     rightAmount = Random.Range(0, 60);
-                    Vector3 rowX = new Vector3(rightAmount, 0, 0);
-                    Instantiate(Asteroid, this.transform.position + (this.transform.right + rowX), this.transform.rotation);
+                    Vector3 rowOffset = new Vector3(rightAmount, 0, 0);
+                    Instantiate(Asteroid, this.transform.position + (this.transform.right + rowOffset), this.transform.rotation);
 
                 }
 
                 if (ID == 2)
                 {
                     rightAmount = Random.Range(0, -60);
-                    Vector3 rowX = new Vector3(0, 0, rightAmount);
-                    Instantiate(Asteroid, this.transform.position + (this.transform.right + rowX), this.transform.rotation);
+                    Vector3 rowOffset = new Vector3(0, 0, rightAmount);
+                    Instantiate(Asteroid, this.transform.position + (this.transform.right + rowOffset), this.transform.rotation);
                 }
 
                 if (ID == 3)
                 {
                     rightAmount = Random.Range(0, -65);
-                    Vector3 rowX = new Vector3(rightAmount, 0, 0);
-                    Instantiate(Asteroid, this.transform.position + (this.transform.right + rowX), this.transform.rotation);
+                    Vector3 rowOffset = new Vector3(rightAmount, 0, 0);
+                    Instantiate(Asteroid, this.transform.position + (this.transform.right + rowOffset), this.transform.rotation);
                 }
 
                 if (ID == 4)
                 {
                     rightAmount = Random.Range(0, -60);
-                    Vector3 rowX = new Vector3(0, 0, rightAmount);
-                    Instantiate(Asteroid, this.transform.position + (this.transform.right + rowX), this.transform.rotation);
+                    Vector3 rowOffset = new Vector3(0, 0, rightAmount);
+                    Instantiate(Asteroid, this.transform.position + (this.transform.right + rowOffset), this.transform.rotation);
                 }
 
             }

@@ -8,19 +8,19 @@ public class GunRotationScript : MonoBehaviour
 
     void Update()
     {
-        float walkValue1;
-        float walkValue2;
+        float aimHorizontal;
+        float aimVertical;
         if (P1)
         {
-            walkValue1 = Input.GetAxis("FireHorizontal1");
-            walkValue2 = Input.GetAxis("FireVertical1");
+            aimHorizontal = Input.GetAxis("FireHorizontal1");
+            aimVertical = Input.GetAxis("FireVertical1");
         }
         else
         {
-            walkValue1 = Input.GetAxis("FireHorizontal2");
-            walkValue2 = Input.GetAxis("FireVertical2");
+            aimHorizontal = Input.GetAxis("FireHorizontal2");
+            aimVertical = Input.GetAxis("FireVertical2");
         }
-        direction = new Vector3(-walkValue1, 0, -walkValue2);
+        direction = new Vector3(-aimHorizontal, 0, -aimVertical);
         Debug.DrawRay(transform.position, direction * 100, Color.red);
         rotation = Quaternion.LookRotation(direction, Vector3.up);
 
