@@ -8,8 +8,6 @@ using Xunit;
 // Each test builds the objects of its job as the example's scenes do, and plays them on the stand-in engine.
 public class JobTests
 {
-    static readonly Quaternion Identity = new Quaternion(0, 0, 0, 1);
-
     public JobTests()
     {
         Engine.Reset();
@@ -25,7 +23,7 @@ public class JobTests
     static GameObject Rock(bool big, float x, float z = 0, float y = 2)
     {
         GameObject small = Scenes.Asteroid("Small Asteroid", null, 1);
-        return Object.Instantiate(big ? Scenes.Asteroid("Big Asteroid", small, 2) : small, new Vector3(x, y, z), Identity);
+        return Object.Instantiate(big ? Scenes.Asteroid("Big Asteroid", small, 2) : small, new Vector3(x, y, z), Quaternion.identity);
     }
 
     static void Play(float seconds)
@@ -67,7 +65,7 @@ public class JobTests
         Input.SetAxis("P1Rotate", 1);
         Play(1);
         Near(new Vector3(0, 0, -1), first.transform.right);
-        Assert.Equal(Identity, second.transform.rotation);
+        Assert.Equal(Quaternion.identity, second.transform.rotation);
     }
 
     [Fact]
@@ -119,8 +117,8 @@ public class JobTests
     public void Job5_LaserFliesAgainstTheStickUntilItsTimeIsOverOrAWall()
     {
         Input.SetAxis("FireHorizontal1", 1);
-        GameObject laser = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, 0), Identity);
-        GameObject walled = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, 50), Identity);
+        GameObject laser = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, 0), Quaternion.identity);
+        GameObject walled = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, 50), Quaternion.identity);
         Add<Collider>("Wall", 0, 50).gameObject.tag = "Wall";
         laser.GetComponent<LaserScript>().P1 = true;
         Engine.Step(0.1f);
@@ -182,8 +180,8 @@ public class JobTests
     public void Job7_LaserShattersABigAsteroidAndBouncesASmallOne()
     {
         GameObject big = Rock(true, 0, 10), small = Rock(false, 0, -10);
-        GameObject shatterer = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, 10), Identity);
-        GameObject bouncer = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, -10), Identity);
+        GameObject shatterer = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, 10), Quaternion.identity);
+        GameObject bouncer = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, -10), Quaternion.identity);
         bouncer.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0);
         Engine.Step(0.1f);
         Assert.False(big || shatterer || bouncer);
@@ -209,7 +207,7 @@ public class JobTests
         planet.PlanetHealthP1 = 1;
         Rock(false, -18);
         Engine.Step(0.1f);
-        Assert.NotEqual(Identity, planet.transform.rotation);
+        Assert.NotEqual(Quaternion.identity, planet.transform.rotation);
         Assert.Equal(1, Count("Planet Dies(Clone)"));
         Play(0.8f);
         Assert.True(planet.gameObject);
@@ -258,6 +256,6 @@ public class JobTests
     {
         asteroidrotate rock = Add<asteroidrotate>("Rock");
         Engine.Step(0.1f);
-        Assert.NotEqual(Identity, rock.transform.rotation);
+        Assert.NotEqual(Quaternion.identity, rock.transform.rotation);
     }
 }

@@ -19,6 +19,8 @@ public record struct Vector3(float x, float y, float z)
 
 public record struct Quaternion(float x, float y, float z, float w)
 {
+    public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+
     // Unity's order: about z, then x, then y; angles in degrees.
     public static Quaternion Euler(float x, float y, float z) => Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
 
@@ -27,7 +29,7 @@ public record struct Quaternion(float x, float y, float z, float w)
     {
         if (forward == Vector3.zero)
         {
-            return new Quaternion(0, 0, 0, 1);
+            return identity;
         }
         float pitch = MathF.Atan2(-forward.y, MathF.Sqrt(forward.x * forward.x + forward.z * forward.z));
         return Euler(pitch * 180 / MathF.PI, MathF.Atan2(forward.x, forward.z) * 180 / MathF.PI, 0);

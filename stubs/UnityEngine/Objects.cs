@@ -107,7 +107,7 @@ public class WaitForSeconds
 public class Transform : Component
 {
     public Vector3 position;
-    public Quaternion rotation = new Quaternion(0, 0, 0, 1);
+    public Quaternion rotation = Quaternion.identity;
     public Vector3 right => rotation * new Vector3(1, 0, 0);
 
     public void Rotate(float xAngle, float yAngle, float zAngle) => rotation = rotation * Quaternion.Euler(xAngle, yAngle, zAngle);

@@ -103,7 +103,7 @@ public class AsteroidScript : MonoBehaviour
         if (other.tag == "Planet")
         {
             other.GetComponent<PlanetScript>().TakeDamage(1); //Damage
-            Instantiate(PlanetHitPrefab, transform.position, Quaternion.Euler(0, 0, 0)); //Prefabbb
+            Instantiate(PlanetHitPrefab, transform.position, Quaternion.identity); //Prefabbb
 
             Destroy(self, 0f);
 
@@ -122,7 +122,7 @@ public class AsteroidScript : MonoBehaviour
             {
                 hit = true;
                 BounceBack(other.GetComponent<Rigidbody>().velocity);
-                Instantiate(rockplode, transform.position, Quaternion.Euler(0, 0, 0)); //Prefabbb
+                Instantiate(rockplode, transform.position, Quaternion.identity); //Prefabbb
             }
             Destroy(other.gameObject);
         }

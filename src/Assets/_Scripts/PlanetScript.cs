@@ -52,7 +52,7 @@ public class PlanetScript : MonoBehaviour
 
     void DestroyPlanet()
     {
-        Instantiate(planetDies, PlayerPlanet.transform.position, Quaternion.Euler(0, 0, 0));
+        Instantiate(planetDies, PlayerPlanet.transform.position, Quaternion.identity);
         Destroy(PlayerPlanet, 1f);
         
     }
