@@ -5,10 +5,10 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test builds the objects of its job as the example's scenes do, and plays them on the stand-in engine.
-public class JobTests
+// Each test builds its objects as the example's scenes do, and plays them on the stand-in engine.
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         Engine.Reset();
     }
@@ -43,7 +43,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job1_ButtonZeroOnTheTitleScreenLoadsMainGame()
+    public void ButtonZeroOnTheTitleScreenLoadsMainGame()
     {
         string loaded = null;
         SceneManager.builder = sceneName => loaded = sceneName;
@@ -57,7 +57,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_RotateAxisTurnsOnlyItsPlayersPivot()
+    public void RotateAxisTurnsOnlyItsPlayersPivot()
     {
         offSetPlayerScript first = Add<offSetPlayerScript>("P1"), second = Add<offSetPlayerScript>("P2");
         first.isFirstPlayer = true;
@@ -69,7 +69,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_GunFacesAgainstItsPlayersStick()
+    public void GunFacesAgainstItsPlayersStick()
     {
         GunRotationScript gun = Add<GunRotationScript>("Gun");
         Input.SetAxis("FireHorizontal1", 1);
@@ -89,7 +89,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_ButtonFiveShootsALaserAlongTheStick()
+    public void ButtonFiveShootsALaserAlongTheStick()
     {
         PlayerScript player = Shooter(true);
         Input.SetAxis("FireVertical1", 1);
@@ -102,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_HeldButtonShootsOncePerHalfSecondAndNotWithTheStickCentred()
+    public void HeldButtonShootsOncePerHalfSecondAndNotWithTheStickCentred()
     {
         Shooter(true);
         Shooter(false);
@@ -114,7 +114,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_LaserFliesAgainstTheStickUntilItsTimeIsOverOrAWall()
+    public void LaserFliesAgainstTheStickUntilItsTimeIsOverOrAWall()
     {
         Input.SetAxis("FireHorizontal1", 1);
         GameObject laser = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, 0), Quaternion.identity);
@@ -131,7 +131,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_EachSpawnerSendsWavesAlongItsEdge()
+    public void EachSpawnerSendsWavesAlongItsEdge()
     {
         float[] low = { 1, -59, -63, -59 }, high = { 60, 0, 1, 0 }, last = { -99, -99, -99, -99 };
         for (int id = 1; id <= 4; id++)
@@ -162,7 +162,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_AsteroidIsPulledToThePlanetOnItsSideAndEndsOnItOrWall2()
+    public void AsteroidIsPulledToThePlanetOnItsSideAndEndsOnItOrWall2()
     {
         PlanetScript first = Scenes.Planet(true), second = Scenes.Planet(false);
         GameObject left = Rock(false, -8), right = Rock(false, -7.9f), falling = Rock(true, 18), walled = Rock(false, 40), high = Rock(false, 0, 9, 5);
@@ -177,7 +177,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_LaserShattersABigAsteroidAndBouncesASmallOne()
+    public void LaserShattersABigAsteroidAndBouncesASmallOne()
     {
         GameObject big = Rock(true, 0, 10), small = Rock(false, 0, -10);
         GameObject shatterer = Object.Instantiate(Scenes.Laser(), new Vector3(0, 2, 10), Quaternion.identity);
@@ -190,7 +190,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_SpaceShattersBigAsteroidsOnly()
+    public void SpaceShattersBigAsteroidsOnly()
     {
         GameObject big = Rock(true, 0), small = Rock(false, 10);
         Input.SetKey(KeyCode.Space, true);
@@ -201,7 +201,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_PlanetFallsAtZeroHealth()
+    public void PlanetFallsAtZeroHealth()
     {
         PlanetScript planet = Scenes.Planet(true);
         planet.PlanetHealthP1 = 1;
@@ -216,7 +216,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_EachPlayersPlanetShowsItsOwnMaterials()
+    public void EachPlayersPlanetShowsItsOwnMaterials()
     {
         PlanetScript first = Scenes.Planet(true), second = Scenes.Planet(false);
         first.PlanetHealthP1 = second.PlanetHealthP2 = 4;
@@ -231,7 +231,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_ObjectIsGoneItsTimeAfterLoading()
+    public void ObjectIsGoneItsTimeAfterLoading()
     {
         DestroyOnLoad effect = Add<DestroyOnLoad>("Effect");
         effect.TimeToDie = 1;
@@ -242,7 +242,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_MoveXDriftsAlongItsOwnX()
+    public void MoveXDriftsAlongItsOwnX()
     {
         MoveX drift = Add<MoveX>("Drift");
         drift.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -252,7 +252,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_AsteroidTurnsEveryFrame()
+    public void AsteroidTurnsEveryFrame()
     {
         asteroidrotate rock = Add<asteroidrotate>("Rock");
         Engine.Step(0.1f);
