@@ -56,8 +56,7 @@ public class PlayerScript : MonoBehaviour
                     rotation = Quaternion.LookRotation(direction, Vector3.up);
                     Vector3 spawnLocation = transform.position;
                     spawnLocation.y = 2;
-                    GameObject g = Instantiate(BulletPrefab, spawnLocation, rotation);
-                    g.GetComponent<LaserScript>().P1 = true;
+                    Instantiate(BulletPrefab, spawnLocation, rotation).GetComponent<LaserScript>().P1 = true;
                     
                 }
                 
@@ -91,8 +90,7 @@ public class PlayerScript : MonoBehaviour
                     rotation = Quaternion.LookRotation(direction, Vector3.up);
                     Vector3 spawnLocation = transform.position;
                     spawnLocation.y = 2;
-                    GameObject g = Instantiate(BulletPrefab, spawnLocation, rotation);
-                    g.GetComponent<LaserScript>().P1 = false;
+                    Instantiate(BulletPrefab, spawnLocation, rotation).GetComponent<LaserScript>().P1 = false;
 
                 }
 
